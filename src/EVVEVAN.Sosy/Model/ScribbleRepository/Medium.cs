@@ -1,0 +1,8 @@
+namespace EVVEVAN.Sosy.Model.ScribbleRepository
+{
+    public class Medium
+    {
+        public string Type { get; set; }
+        public string Url { get; set; }
+    }
+}
