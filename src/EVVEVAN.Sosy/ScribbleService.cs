@@ -12,6 +12,22 @@ namespace EVVEVAN.Sosy
     {
         public IScribbleRestRepository ScribbleRestRepository { get; private set; }
 
+        static ScribbleService()
+        {
+            Mapper.Initialize(cfg =>
+            {
+                cfg.CreateMap<Post, Post>();
+                cfg.CreateMap<ScribbleModel, ScribbleEvent>()
+                    .ForMember(d => d.EventId, o => o.MapFrom(s => s.Id));
+                cfg.CreateMap<Post, ScribblePost>()
+                    .ForMember(d => d.PostID, o => o.MapFrom(s => s.Id))
+                    .ForMember(d => d.IsSticky, o => o.MapFrom(s => s.IsStuck != 0))
+                    .ForMember(d => d.IsComment, o => o.MapFrom(s => s.IsComment != 0));
+                cfg.CreateMap<Model.ScribbleRepository.Creator, Model.Creator>();
+                cfg.CreateMap<Model.ScribbleRepository.Medium, Model.Medium>();
+            });
+        }
+
         public ScribbleService(IScribbleRestRepository scribbleRestRepository)
         {
             if (scribbleRestRepository == null) throw new Exception("scribbleRestRepository must have a value");
