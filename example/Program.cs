@@ -1,5 +1,4 @@
 using System;
-using EVVEVAN.Sosy;
 using Newtonsoft.Json;
 
 namespace EVVEVAN.Sosy.Example
