@@ -64,7 +64,7 @@ namespace EVVEVAN.Sosy
             //This property is never used other places.
             var token = ConfigurationManager.AppSettings["token"];
             var scribbleEndpoint = ConfigurationManager.AppSettings["scribbleEndpoint"];
-            var url = scribbleEndpoint + @"/user/?format=json&token="+ token +"&User=frontpage@newsdesk.example&Password=PASSWORD_PLACEHOLDER";
+            var url = scribbleEndpoint + @"/user/?format=json&token="+ token +"&User=" + Uri.EscapeDataString(ConfigurationManager.AppSettings["scribbleUser"] ?? "") + "&Password=" + Uri.EscapeDataString(ConfigurationManager.AppSettings["scribblePassword"] ?? "");
             return GetData<ScribbleUser>(url, "", true);
         }
 
@@ -87,7 +87,7 @@ namespace EVVEVAN.Sosy
                 webRequest.UserAgent = "EVVEVAN-ScribbleLive-Service";
                 if (requireCredentials)
                 {
-                    webRequest.Credentials = new NetworkCredential("frontpage@newsdesk.example","PASSWORD_PLACEHOLDER");
+                    webRequest.Credentials = new NetworkCredential(ConfigurationManager.AppSettings["scribbleUser"], ConfigurationManager.AppSettings["scribblePassword"]);
                 }
                 using (var webResponse = webRequest.GetResponse())
                 using (var responseStream = webResponse.GetResponseStream())
@@ -100,7 +100,7 @@ namespace EVVEVAN.Sosy
             }
             catch (Exception ex)
             {
-                return (T)Activator.CreateInstance(typeof(T));
+                throw new Exception("ScribbleLive request failed: " + ex.Message, ex);
             }
         }
     }

@@ -24,6 +24,8 @@ namespace EVVEVAN.Sosy.Tests
             config.AppSettings.Settings.Clear();
             config.AppSettings.Settings.Add("token", "test-token");
             config.AppSettings.Settings.Add("scribbleEndpoint", app.Urls.First());
+            config.AppSettings.Settings.Add("scribbleUser", "test-user");
+            config.AppSettings.Settings.Add("scribblePassword", "test-password");
             config.Save();
             ConfigurationManager.RefreshSection("appSettings");
             WebRequest.DefaultWebProxy = new WebProxy(app.Urls.First());
@@ -44,6 +46,7 @@ namespace EVVEVAN.Sosy.Tests
             Assert.Equal("Ola", image.Creator.Name);
             Assert.Equal("http://media.example/two.jpg", Assert.Single(image.Media).Url);
             Assert.Equal(ScribblePostType.Text, scribbleEvent.Posts.First().Type);
+            Assert.Throws<Exception>(() => Scribble().GetEvent(99));
         }
 
         [Fact]
@@ -62,6 +65,10 @@ namespace EVVEVAN.Sosy.Tests
             Assert.True(comment.IsComment);
             Assert.Equal("Reader", comment.Creator.Name);
             Assert.Equal("Hello & welcome", comment.Content);
+            Assert.Equal("test-user", new ScribbleRestRepository().Authenticate().Name);
+            var refused = Scribble().PostComment(2, "Reader", "Hello", "10.0.0.1");
+            Assert.False(refused.IsPosted);
+            Assert.Contains("(400)", refused.Message);
         }
 
         [Fact]
