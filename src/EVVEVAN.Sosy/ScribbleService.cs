@@ -73,9 +73,7 @@ namespace EVVEVAN.Sosy
                 //Previous
                 else
                 {
-                    var allPosts =
-                        aggregate.Posts.Where(p => p.Created < sourcePost.Created).Take(limit).ToList();
-                    aggregate.Posts = allPosts;
+                    aggregate.Posts = aggregate.Posts.Where(p => p.Created < sourcePost.Created).Take(limit).ToList();
                 }
             }
 
@@ -85,7 +83,7 @@ namespace EVVEVAN.Sosy
         public Model.ScribbleComment PostComment(int eventId, string userName, string comment, string ip)
         {
             var commentResult = ScribbleRestRepository.PostComment(eventId, userName, comment, ip);
-            if (commentResult.EventId == eventId && commentResult.IsComment == 1 && commentResult.Id > 0 && !(commentResult.IsError))
+            if (commentResult.EventId == eventId && commentResult.IsComment == 1 && commentResult.Id > 0 && !commentResult.IsError)
             {
                 return new Model.ScribbleComment { IsPosted = true };
             }
